@@ -118,5 +118,82 @@ namespace sc_license.tests
                 File.Move(configPath + ".away", configPath);
             }
         }
+
+        [Fact]
+        public void upload_creates_missing_license_folder_and_copies_key()
+        {
+            Form1 form = start_form(dataDirectoryPath);
+            string sourcePath = make_key("new.key", "new license");
+
+            List<string> texts = answer_dialogs(() => upload(form, sourcePath), "Yes", "No");
+
+            Assert.Equal(2, texts.Count);
+            Assert.StartsWith("Could not find target BRILEVIO Lift8 Server license directory", texts[0]);
+            Assert.StartsWith("License upload process finished successfully.", texts[1]);
+            Assert.Equal("new license", File.ReadAllText(Path.Combine(dataDirectoryPath, "license", "new.key")));
+        }
+
+        [Fact]
+        public void upload_deletes_old_keys_in_license_folder()
+        {
+            string licenseDirectoryPath = Path.Combine(dataDirectoryPath, "license");
+            Directory.CreateDirectory(licenseDirectoryPath);
+            File.WriteAllText(Path.Combine(licenseDirectoryPath, "old.key"), "old license");
+            Form1 form = start_form(dataDirectoryPath);
+
+            List<string> texts = answer_dialogs(() => upload(form, make_key("new.key", "new license")), "Yes", "No");
+
+            Assert.Equal(2, texts.Count);
+            Assert.Contains("is not empty", texts[0]);
+            Assert.Equal(new[] { "new.key" }, Directory.GetFiles(licenseDirectoryPath).Select(Path.GetFileName));
+        }
+
+        [Fact]
+        public void restart_rereads_configuration_with_new_license()
+        {
+            Form1 form = start_form(dataDirectoryPath);
+
+            List<string> texts = answer_dialogs(() => upload(form, make_key("new.key", "new license")), "Yes", "Yes");
+
+            Assert.Equal(2, texts.Count);
+            Assert.Contains("\tLicense file: new.key", form.Controls["richTextBox_sc_config_output"].Text);
+        }
+
+        [Fact]
+        public void upload_stops_with_its_message_on_each_error()
+        {
+            Form1 form = start_form(dataDirectoryPath);
+            string licenseDirectoryPath = Path.Combine(dataDirectoryPath, "license");
+
+            List<string> texts = answer_dialogs(() => upload(form, Path.Combine(sourceDirectoryPath, "missing.key")), "OK");
+            Assert.Equal(new[] { "Could not find the source license file: \"" + Path.Combine(sourceDirectoryPath, "missing.key") + "\". Upload process stopped." }, texts);
+
+            texts = answer_dialogs(() => upload(form, make_key("new.key", "new license")), "No");
+            Assert.Single(texts);
+            Assert.False(Directory.Exists(licenseDirectoryPath));
+
+            Directory.CreateDirectory(licenseDirectoryPath);
+            File.WriteAllText(Path.Combine(licenseDirectoryPath, "new.key"), "installed license");
+            texts = answer_dialogs(() => upload(form, Path.Combine(licenseDirectoryPath, "new.key")), "OK");
+            Assert.Equal(new[] { "The source and target license file paths are same. Upload process stopped." }, texts);
+            Assert.Equal("installed license", File.ReadAllText(Path.Combine(licenseDirectoryPath, "new.key")));
+
+            string missingDataDirectoryPath = Path.Combine(dataDirectoryPath, "missing");
+            form = start_form(missingDataDirectoryPath);
+            texts = answer_dialogs(() => upload(form, make_key("new.key", "new license")), "OK");
+            Assert.Equal(new[] { "Could not find target BRILEVIO Lift8 Server data directory: \"" + missingDataDirectoryPath + "\". Upload process stopped." }, texts);
+        }
+
+        [Fact]
+        public void browse_fills_license_path()
+        {
+            Form1 form = start_form(dataDirectoryPath);
+            string sourcePath = make_key("new.key", "new license");
+
+            List<string> texts = answer_dialogs(() => ((Button)form.Controls["but_browse_KEY_source"]).PerformClick(), "Open:" + sourcePath);
+
+            Assert.Equal(new[] { "Open" }, texts);
+            Assert.Equal(sourcePath, form.Controls["tb_source_file"].Text);
+        }
     }
 }

@@ -82,7 +82,7 @@ namespace sc_license
                         continue;
                     case parameter_type.PARAMETER_TYPE_APPLICATION_DIRECTORY_PATH:
                         applicationDataDirectoryPath = parameter;
-                        licenseTargetDirectoryPath = applicationDataDirectoryPath + "\\license";
+                        licenseTargetDirectoryPath = Path.Combine(applicationDataDirectoryPath, "license");
                         continue;
                     case parameter_type.PARAMETER_TYPE_SERVER_ID:
                         SCServerID_string = parameter;
@@ -179,7 +179,7 @@ namespace sc_license
 
             DialogResult userQuestionResult;
             string keyFileName = getFileNameFromPathString(tb_source_file.Text);
-            string uploadTargetPath = licenseTargetDirectoryPath + "\\" + keyFileName;
+            string uploadTargetPath = Path.Combine(licenseTargetDirectoryPath, keyFileName);
 
             if(tb_source_file.Text == uploadTargetPath)
             {
