@@ -98,6 +98,16 @@ namespace sc_license.tests
 
             Assert.Equal("L8-4711", form.Controls["tb_serverID"].Text);
             Assert.Contains("Application data directory: '" + dataDirectoryPath + "'", form.Controls["richTextBox_sc_config_output"].Text);
+
+            // l8-config printing more than a pipe holds; a start that hangs fails on the wait
+            string keyNames = string.Join(", ", Enumerable.Range(0, 6000).Select(i => "key-" + i + ".key"));
+            File.WriteAllText(Path.Combine(dataDirectoryPath, "running-license.txt"), keyNames);
+            string output = null;
+            System.Threading.Thread start = new System.Threading.Thread(() => { using(Form1 big = new Form1()) { output = big.Controls["richTextBox_sc_config_output"].Text; } });
+            start.IsBackground = true;
+            start.Start();
+            Assert.True(start.Join(30000), "the start hangs");
+            Assert.Contains("License file: " + keyNames, output);
         }
 
         [Fact]

@@ -108,12 +108,12 @@ namespace sc_license
 
                 StreamReader strmOut = proc.StandardOutput;
 
+                sc_config_output = strmOut.ReadToEnd();
+
                 proc.WaitForExit();
 
                 if(proc.HasExited)
                 {
-                    sc_config_output = strmOut.ReadToEnd();
-
                     parse_sc_config_output(sc_config_output);
 
                     richTextBox_sc_config_output.Clear();
