@@ -33,9 +33,7 @@ namespace sc_license
         private string[] get_lines(string text)
         {
             char[] delimiters = {'\r', '\n'};
-            string[] splittedLines = text.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
-
-            return splittedLines;
+            return text.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
         }
 
         private bool get_string_param(string line, string param_spec, ref string param_target)
@@ -135,23 +133,17 @@ namespace sc_license
 
         private DialogResult showErrorWindow(string text, MessageBoxButtons buttons)
         {
-            DialogResult result = MessageBox.Show(text, "Error", buttons, MessageBoxIcon.Error);
-
-            return result;
+            return MessageBox.Show(text, "Error", buttons, MessageBoxIcon.Error);
         }
 
         private DialogResult showWarningWindow(string text, MessageBoxButtons buttons)
         {
-            DialogResult result = MessageBox.Show(text, "Warning", buttons, MessageBoxIcon.Warning);
-
-            return result;
+            return MessageBox.Show(text, "Warning", buttons, MessageBoxIcon.Warning);
         }
 
         private DialogResult showInformationWindow(string text, MessageBoxButtons buttons)
         {
-            DialogResult result = MessageBox.Show(text, "Info", buttons, MessageBoxIcon.Information);
-
-            return result;
+            return MessageBox.Show(text, "Info", buttons, MessageBoxIcon.Information);
         }
 
         private void but_browse_KEY_source_Click(object sender, EventArgs e)
