@@ -104,9 +104,7 @@ namespace sc_license
             {
                 Process proc = System.Diagnostics.Process.Start(procStartInfo);
 
-                StreamReader strmOut = proc.StandardOutput;
-
-                sc_config_output = strmOut.ReadToEnd();
+                sc_config_output = proc.StandardOutput.ReadToEnd();
 
                 proc.WaitForExit();
 
@@ -275,16 +273,11 @@ namespace sc_license
                 try
                 {
 
-                    string cmd = this.applicationPath + "\\l8-config.exe";
-                    string arg = "-cRestartServer";
-
-                    Process RestartServerProcess = null;
-
                     ProcessStartInfo procStartInfo = new ProcessStartInfo();
-                    procStartInfo.Arguments = arg;
-                    procStartInfo.FileName = cmd;
+                    procStartInfo.Arguments = "-cRestartServer";
+                    procStartInfo.FileName = this.applicationPath + "\\l8-config.exe";
 
-                    RestartServerProcess = System.Diagnostics.Process.Start(procStartInfo);
+                    Process RestartServerProcess = System.Diagnostics.Process.Start(procStartInfo);
 
                     RestartServerProcess.WaitForExit();
 
