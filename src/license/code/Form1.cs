@@ -102,7 +102,7 @@ namespace sc_license
 
             try
             {
-                Process proc = System.Diagnostics.Process.Start(procStartInfo);
+                Process proc = Process.Start(procStartInfo);
 
                 sc_config_output = proc.StandardOutput.ReadToEnd();
 
@@ -277,7 +277,7 @@ namespace sc_license
                     procStartInfo.Arguments = "-cRestartServer";
                     procStartInfo.FileName = this.applicationPath + "\\l8-config.exe";
 
-                    Process RestartServerProcess = System.Diagnostics.Process.Start(procStartInfo);
+                    Process RestartServerProcess = Process.Start(procStartInfo);
 
                     RestartServerProcess.WaitForExit();
 
